@@ -121,10 +121,12 @@ namespace ErrorReporter
                     ShowLog("Exception: " + exceptionToHandle.GetType().Name);
                 }
             }
-            finally
-            {
-                m_cts.Dispose();
-            }
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            m_cts.Dispose();
+            base.OnClosed(e);
         }
         #endregion
         #region Api
