@@ -234,11 +234,11 @@ namespace ErrorReporter
                         ShowLog("Set UploadFile error: " + result);
                         break;
                     }
+                    else if (result == -1)
+                    {
+                        break;
+                    }
                     ++retryCount;
-                }
-                else if (result == -1)
-                {
-                    break;
                 }
             } while (result != (int)Native.ResultCode.ERROR_SUCCESS && retryCount < 2);
 
@@ -353,6 +353,7 @@ namespace ErrorReporter
                     {
                         ShowLog("ERROR_INVALID_PARAMETER");
                         this.Dispatcher.Invoke(() => Application.Current.Shutdown((int)Native.ResultCode.ERROR_INVALID_PARAMETER));
+                        return (int)Native.ResultCode.ERROR_INVALID_PARAMETER;
                     }
 
                     byte[] aesKey;
