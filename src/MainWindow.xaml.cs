@@ -736,15 +736,15 @@ namespace ErrorReporter
             {
                 return 20;
             }
-            if (countryCode.Length == 2)
-            {
-                RegionInfo region = new RegionInfo(countryCode);
-                countryCode = region.ThreeLetterISORegionName;
-            }
             using (HttpClient client = new HttpClient())
             {
                 try
                 {
+                    if (countryCode.Length == 2)
+                    {
+                        RegionInfo region = new RegionInfo(countryCode);
+                        countryCode = region.ThreeLetterISORegionName;
+                    }
                     var content = new StringContent("{\"AppID\":\"<APP_ID>\", \"AppKey\":\"<APP_KEY>\"}", Encoding.UTF8, "application/json");
                     var data = await client.PostAsync("https://region.example/api/RegionApi/GetAgeLimitList", content);
                     if (data.StatusCode == HttpStatusCode.OK)
@@ -768,6 +768,7 @@ namespace ErrorReporter
                 catch (Exception e)
                 {
                     ShowLog("[ROGID.ROGIDService]GetAgeLimit Exception:" + e.Message);
+                    return 20;
                 }
             }
             return ageLimit;
