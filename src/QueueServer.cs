@@ -78,13 +78,16 @@ namespace ErrorReporter
             string serialNumber = "";
             try
             {
-                var searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BIOS");
-                // If several rows come back, the last serial wins.
-                foreach (var os in searcher.Get())
+                using (var searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BIOS"))
+                using (var rows = searcher.Get())
                 {
-                    // A null SerialNumber throws here and is caught, leaving the value found so
-                    // far.
-                    serialNumber = os["SerialNumber"].ToString();
+                    // If several rows come back, the last serial wins.
+                    foreach (var os in rows)
+                    {
+                        // A null SerialNumber throws here and is caught, leaving the value found so
+                        // far.
+                        serialNumber = os["SerialNumber"].ToString();
+                    }
                 }
                 return serialNumber;
             }
@@ -95,10 +98,13 @@ namespace ErrorReporter
             string serialNumber = "";
             try
             {
-                var searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard");
-                foreach (var os in searcher.Get())
+                using (var searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard"))
+                using (var rows = searcher.Get())
                 {
-                    serialNumber = os["SerialNumber"].ToString();
+                    foreach (var os in rows)
+                    {
+                        serialNumber = os["SerialNumber"].ToString();
+                    }
                 }
                 return serialNumber;
             }
