@@ -1,13 +1,4 @@
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Net.NetworkInformation;
-using System.Management;
-using System.Security.Cryptography.X509Certificates;
-using System.IO.Compression;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using Azure.Storage.Blobs;
-using Azure.Storage.Blobs.Models;
 
 namespace ErrorReporter
 {

@@ -1,18 +1,7 @@
 using System;
-using System.Security.Cryptography;
-using System.Net.NetworkInformation;
 using System.Globalization;
 using System.Management;
 using System.Reflection;
-using System.Security.Cryptography.X509Certificates;
-using System.IO.Compression;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using Azure.Storage.Blobs;
-using Azure.Storage.Blobs.Models;
-using Azure;
-using System.Text.Json.Serialization;
-using Microsoft.Win32;
 
 namespace ErrorReporter
 {
