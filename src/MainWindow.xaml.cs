@@ -150,10 +150,10 @@ namespace ErrorReporter
             if (m_isUserCancel)
             {
                 DeleteFolder(logPath);
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     Application.Current.Shutdown((int)Native.ResultCode.ERROR_CANCELLED);
-                }));
+                });
                 return;
             }
             try
@@ -175,10 +175,10 @@ namespace ErrorReporter
             if (m_isUserCancel)
             {
                 DeleteFolder(logPath);
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     Application.Current.Shutdown((int)Native.ResultCode.ERROR_CANCELLED);
-                }));
+                });
                 return;
             }
 
@@ -197,10 +197,10 @@ namespace ErrorReporter
                 {
                     result = (int)Native.ResultCode.ERROR_CANCELLED;
                 }
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     Application.Current.Shutdown(result);
-                }));
+                });
                 return;
             }
             string logeFilePath = Path.Combine(folderPath, "BRIVERIA\\ARMOURY CRATE Diagnosis\\" + zipName + ".loge");
@@ -214,10 +214,10 @@ namespace ErrorReporter
                 {
                     result = (int)Native.ResultCode.ERROR_CANCELLED;
                 }
-                Application.Current.Dispatcher.Invoke((Action)(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     Application.Current.Shutdown(result);
-                }));
+                });
                 return;
             }
 
@@ -245,7 +245,7 @@ namespace ErrorReporter
             DeleteFile(zipFilePath);
             DeleteFile(logeFilePath);
             DeleteFolder(logPath);
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 if (result == (int)Native.ResultCode.ERROR_CANCELLED)
                 {
@@ -263,7 +263,7 @@ namespace ErrorReporter
                 CheckPage.Visibility = Visibility.Hidden;
                 UploadPage.Visibility = Visibility.Hidden;
                 FinishPage.Visibility = Visibility.Visible;
-            }));
+            });
         }
 
         private int PackageLog(string logPath, string zipFilePath)
@@ -398,11 +398,11 @@ namespace ErrorReporter
                         {
                             ProgressHandler = progressHandler
                         };
-                        Application.Current.Dispatcher.Invoke((Action)(() =>
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
                             UploadProgressBar.Minimum = 0;
-                            UploadProgressBar.Maximum = (double)(new FileInfo(logFilePath).Length);
-                        }));
+                            UploadProgressBar.Maximum = new FileInfo(logFilePath).Length;
+                        });
                         CancellationToken ct = m_cts.Token;
                         ct.Register(() => ShowLog("User Cancel"));
                         ShowLog("Uploading to Blob storage as blob:" + blobClient.Uri?.GetLeftPart(UriPartial.Path));
@@ -555,13 +555,12 @@ namespace ErrorReporter
 
         void UploadProgressChanged(object sender, long bytesUploaded)
         {
-            var progressHandler = (BlobUploadProgressChange)sender;
             ShowLog(string.Format("Progress: {0}", bytesUploaded));
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 UploadProgressBar.IsIndeterminate = false;
                 UploadProgressBar.Value = bytesUploaded;
-            }));
+            });
         }
 
         // Turn a hex String into a byte[]
@@ -833,7 +832,7 @@ namespace ErrorReporter
                 RegistryKey diagnosisReg = Registry.LocalMachine.OpenSubKey("SOFTWARE\\BRIVERIA\\ARMOURY CRATE Diagnosis");
                 if (diagnosisReg != null && "ErrorReportTest" == (string)diagnosisReg.GetValue("ErrorReport"))
                 {
-                    ShowLog(("Error Report Test"));
+                    ShowLog("Error Report Test");
                     return true;
                 }
             }
