@@ -587,11 +587,11 @@ namespace ErrorReporter
 
         private void LoadLanguage()
         {
-            CultureInfo LanguageName = CultureInfo.CurrentCulture;
+            CultureInfo culture = CultureInfo.CurrentCulture;
             ResourceDictionary resource = null;
             try
             {
-                resource = Application.LoadComponent(new Uri("Lang\\" + LanguageName.Name + ".xaml ", UriKind.Relative)) as ResourceDictionary;
+                resource = Application.LoadComponent(new Uri("Lang\\" + culture.Name + ".xaml ", UriKind.Relative)) as ResourceDictionary;
             }
             catch
             {
@@ -745,11 +745,11 @@ namespace ErrorReporter
                         countryCode = region.ThreeLetterISORegionName;
                     }
                     var content = new StringContent("{\"AppID\":\"<APP_ID>\", \"AppKey\":\"<APP_KEY>\"}", Encoding.UTF8, "application/json");
-                    var data = await client.PostAsync("https://region.example/api/RegionApi/GetAgeLimitList", content);
-                    if (data.StatusCode == HttpStatusCode.OK)
+                    var response = await client.PostAsync("https://region.example/api/RegionApi/GetAgeLimitList", content);
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        var rr = await data.Content.ReadAsStringAsync();
-                        AgeLimitList ageLimitList = System.Text.Json.JsonSerializer.Deserialize<AgeLimitList>(rr);
+                        var json = await response.Content.ReadAsStringAsync();
+                        AgeLimitList ageLimitList = System.Text.Json.JsonSerializer.Deserialize<AgeLimitList>(json);
                         foreach (Result result in ageLimitList.Result)
                         {
                             if (result.Region == countryCode)
@@ -782,35 +782,35 @@ namespace ErrorReporter
         }
         private async Task<string> GetCountryCode()
         {
-            String count_code2 = "";
+            String countryCode = "";
             using (HttpClient client = new HttpClient())
             {
                 try
                 {
-                    var data = await client.GetAsync("https://geo.example/geo/");
-                    if (data.StatusCode == HttpStatusCode.OK)
+                    var response = await client.GetAsync("https://geo.example/geo/");
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        count_code2 = data.Headers.GetValues("website_code").FirstOrDefault();
+                        countryCode = response.Headers.GetValues("website_code").FirstOrDefault();
                     }
                     else
                     {
                         client.DefaultRequestHeaders.Add("User-Agent", "ROGID/1.0.0.0");
-                        data = await client.GetAsync("https://countrycode.example:14393/api/V1/Config/GetCountryCodeWithJSON");
-                        if (data.StatusCode == HttpStatusCode.OK)
+                        response = await client.GetAsync("https://countrycode.example:14393/api/V1/Config/GetCountryCodeWithJSON");
+                        if (response.StatusCode == HttpStatusCode.OK)
                         {
-                            var rr = await data.Content.ReadAsStringAsync();
-                            CountryCodeModel countryCodeModel = JsonConvert.DeserializeObject<CountryCodeModel>(rr);
-                            count_code2 = countryCodeModel.country_code2;
+                            var json = await response.Content.ReadAsStringAsync();
+                            CountryCodeModel countryCodeModel = JsonConvert.DeserializeObject<CountryCodeModel>(json);
+                            countryCode = countryCodeModel.country_code2;
                         }
                         else
                         {
                             client.DefaultRequestHeaders.Add("User-Agent", "ROGID/1.0.0.0");
-                            data = await client.GetAsync("https://countrycode-cn.example:8044/api/V1/Config/GetCountryCodeWithJSON");
-                            if (data.StatusCode == HttpStatusCode.OK)
+                            response = await client.GetAsync("https://countrycode-cn.example:8044/api/V1/Config/GetCountryCodeWithJSON");
+                            if (response.StatusCode == HttpStatusCode.OK)
                             {
-                                var rr = await data.Content.ReadAsStringAsync();
-                                CountryCodeModel countryCodeModel = JsonConvert.DeserializeObject<CountryCodeModel>(rr);
-                                count_code2 = countryCodeModel.country_code2;
+                                var json = await response.Content.ReadAsStringAsync();
+                                CountryCodeModel countryCodeModel = JsonConvert.DeserializeObject<CountryCodeModel>(json);
+                                countryCode = countryCodeModel.country_code2;
                             }
                         }
                     }
@@ -820,7 +820,7 @@ namespace ErrorReporter
                     ShowLog("[ROGID.ROGIDService]GetCountryCode Exception:" + e.Message);
                 }
             }
-            return count_code2;
+            return countryCode;
         }
         #endregion
 

@@ -71,11 +71,11 @@ namespace ErrorReporter
                 using (var rows = searcher.Get())
                 {
                     // If several rows come back, the last serial wins.
-                    foreach (var os in rows)
+                    foreach (var row in rows)
                     {
                         // A null SerialNumber throws here and is caught, leaving the value found so
                         // far.
-                        serialNumber = os["SerialNumber"].ToString();
+                        serialNumber = row["SerialNumber"].ToString();
                     }
                 }
                 return serialNumber;
@@ -90,9 +90,9 @@ namespace ErrorReporter
                 using (var searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BaseBoard"))
                 using (var rows = searcher.Get())
                 {
-                    foreach (var os in rows)
+                    foreach (var row in rows)
                     {
-                        serialNumber = os["SerialNumber"].ToString();
+                        serialNumber = row["SerialNumber"].ToString();
                     }
                 }
                 return serialNumber;
